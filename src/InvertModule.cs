@@ -83,7 +83,7 @@ public class InvertModule : EverestModule {
         orig.Invoke(self, playerIntro, isFromLoader);
         ModAsset asset;
         bool found = Everest.Content.TryGet("Effects/Invert/invert.cso", out asset, true);
-        Logger.Info("somehelper", found.ToString());
+        Logger.Info("InvertModule", found.ToString());
         // If the shader asset is absent the previous effect, possibly null, stays in use.
         if (!found || asset == null) {
             return;
