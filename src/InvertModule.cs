@@ -36,7 +36,7 @@ public class InvertModule : EverestModule {
             Monocle.Draw.SpriteBatch.Begin(Microsoft.Xna.Framework.Graphics.SpriteSortMode.Deferred, Microsoft.Xna.Framework.Graphics.BlendState.NonPremultiplied, Microsoft.Xna.Framework.Graphics.SamplerState.PointWrap, Microsoft.Xna.Framework.Graphics.DepthStencilState.None, Microsoft.Xna.Framework.Graphics.RasterizerState.CullNone, inverteff, Celeste.GameplayRenderer.instance.Camera.Matrix);
             orig.Invoke(self);
             Monocle.Draw.SpriteBatch.End();
-            Monocle.Draw.SpriteBatch.Begin(Microsoft.Xna.Framework.Graphics.SpriteSortMode.Deferred, Microsoft.Xna.Framework.Graphics.BlendState.NonPremultiplied, Microsoft.Xna.Framework.Graphics.SamplerState.PointWrap, Microsoft.Xna.Framework.Graphics.DepthStencilState.None, Microsoft.Xna.Framework.Graphics.RasterizerState.CullNone, null, Celeste.GameplayRenderer.instance.Camera.Matrix);
+            Monocle.Draw.SpriteBatch.Begin(Microsoft.Xna.Framework.Graphics.SpriteSortMode.Deferred, Microsoft.Xna.Framework.Graphics.BlendState.AlphaBlend, Microsoft.Xna.Framework.Graphics.SamplerState.PointClamp, Microsoft.Xna.Framework.Graphics.DepthStencilState.None, Microsoft.Xna.Framework.Graphics.RasterizerState.CullNone, null, Celeste.GameplayRenderer.instance.Camera.Matrix);
         } else {
             orig.Invoke(self);
         };
@@ -51,8 +51,8 @@ public class InvertModule : EverestModule {
             orig.Invoke(self);
             Monocle.Draw.SpriteBatch.End();
             // Restart without an effect so later gameplay sprites draw normally; the settings here
-            // mirror the ones used for the effect batch.
-            Monocle.Draw.SpriteBatch.Begin(Microsoft.Xna.Framework.Graphics.SpriteSortMode.Deferred, Microsoft.Xna.Framework.Graphics.BlendState.NonPremultiplied, Microsoft.Xna.Framework.Graphics.SamplerState.PointWrap, Microsoft.Xna.Framework.Graphics.DepthStencilState.None, Microsoft.Xna.Framework.Graphics.RasterizerState.CullNone, null, Celeste.GameplayRenderer.instance.Camera.Matrix);
+            // match the gameplay batch.
+            Monocle.Draw.SpriteBatch.Begin(Microsoft.Xna.Framework.Graphics.SpriteSortMode.Deferred, Microsoft.Xna.Framework.Graphics.BlendState.AlphaBlend, Microsoft.Xna.Framework.Graphics.SamplerState.PointClamp, Microsoft.Xna.Framework.Graphics.DepthStencilState.None, Microsoft.Xna.Framework.Graphics.RasterizerState.CullNone, null, Celeste.GameplayRenderer.instance.Camera.Matrix);
         } else {
             orig.Invoke(self);
         };
@@ -76,6 +76,7 @@ public class InvertModule : EverestModule {
         On.Celeste.Level.Render -= PreRenderBackdrop;
         On.Celeste.Player.Render -= PlayerRender;
         On.Celeste.PlayerDeadBody.Render -= DeathSpriteRender;
+        inverteff?.Dispose();
     }
 
     private void LoadEffect(On.Celeste.Level.orig_LoadLevel orig, Celeste.Level self, Celeste.Player.IntroTypes playerIntro, bool isFromLoader) {

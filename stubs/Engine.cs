@@ -1,4 +1,4 @@
-// Stand-in for the game's engine: its graphics device (also as Graphics), sprite batch and camera.
+// Stand-in for the game's engine: graphics device, sprite batch and camera.
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 

@@ -29,7 +29,7 @@ public class Level {
         (On.Celeste.Level.LoadLevel ?? ((orig, self, intro, fromLoader) => orig(self, intro, fromLoader)))((self, _, _) => self.RoomsLoaded++, this, playerIntro, isFromLoader);
 
     public void Render() => (On.Celeste.Level.Render ?? ((orig, self) => orig(self)))(self => {
-        Draw.SpriteBatch.Begin(default, null, null, null, null, null, GameplayRenderer.instance.Camera.Matrix);
+        Draw.SpriteBatch.Begin(default, BlendState.AlphaBlend, SamplerState.PointClamp, null, null, null, GameplayRenderer.instance.Camera.Matrix);
         self.Player.Render();
         self.DeadBody.Render();
         Draw.SpriteBatch.End();

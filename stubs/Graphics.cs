@@ -9,13 +9,11 @@ namespace Microsoft.Xna.Framework {
 
 namespace Microsoft.Xna.Framework.Graphics {
     public enum SpriteSortMode { Deferred }
-    public class BlendState { public static BlendState NonPremultiplied = new(); }
-    public class SamplerState { public static SamplerState PointWrap = new(); }
+    public class BlendState { public static BlendState NonPremultiplied = new(), AlphaBlend = new(); }
+    public class SamplerState { public static SamplerState PointWrap = new(), PointClamp = new(); }
     public class DepthStencilState { public static DepthStencilState None = new(); }
     public class RasterizerState { public static RasterizerState CullNone = new(); }
-    public class RenderTarget2D {
-        public List<object> Contents = new();
-    }
+    public class RenderTarget2D { public List<object> Contents = new(); }
 
     public class GraphicsDevice {
         public RenderTarget2D RenderTarget;
@@ -32,16 +30,16 @@ namespace Microsoft.Xna.Framework.Graphics {
     }
 
     public class SpriteBatch {
-        public List<Effect> Begun = new();
+        public List<(Effect, BlendState, SamplerState)> Begun = new();
         public Dictionary<object, Effect> Drawn = new();
         private bool running;
 
         public void Begin(SpriteSortMode sortMode, BlendState blendState, SamplerState samplerState, DepthStencilState depthStencilState, RasterizerState rasterizerState, Effect effect, Matrix transformMatrix) {
             running = running ? throw new InvalidOperationException() : true;
-            Begun.Add(effect);
+            Begun.Add((effect, blendState, samplerState));
         }
 
         public void End() => running = running ? false : throw new InvalidOperationException();
-        public void Draw(object sprite) => Drawn[sprite] = Begun[^1];
+        public void Draw(object sprite) => Drawn[sprite] = Begun[^1].Item1;
     }
 }

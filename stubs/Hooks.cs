@@ -1,4 +1,4 @@
-// Stand-in for the game's generated hook points: what the game's method of the same name runs around its vanilla body.
+// Stand-in for the game's generated hook points, run around the vanilla body of the method of the same name.
 using System;
 using GameLevel = Celeste.Level;
 using GamePlayer = Celeste.Player;

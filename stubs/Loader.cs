@@ -1,4 +1,4 @@
-// Stand-in for the game's mod loader: module types, registering a module, the logger and the mod's files.
+// Stand-in for the game's mod loader: module types, registration, the logger and the mod's files.
 using System;
 using System.IO;
 

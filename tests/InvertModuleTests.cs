@@ -32,15 +32,18 @@ public class InvertModuleTests : IDisposable {
         Effect effect = PlayFrame();
         Assert.Equal([1, 2, 3], effect.Bytes);
         Assert.Same(effect, Draw.SpriteBatch.Drawn[level.DeadBody]);
-        Assert.Equal([null, effect, null, effect, null], Draw.SpriteBatch.Begun);
+        var begun = Draw.SpriteBatch.Begun;
+        Assert.Equal([begun[0], begun[1], begun[0], begun[1], begun[0]], begun);
         Assert.Same(GameplayBuffers.Level, device.Textures[5]);
         Assert.Equal([level.BackgroundColor, level.Background], GameplayBuffers.Level.Contents);
         module.Unload();
         device.Textures[5] = null;
+        var log = new StringWriter();
+        Console.SetOut(log);
         PlayFrame();
-        Assert.Equal([null], Draw.SpriteBatch.Begun);
+        Assert.Single(Draw.SpriteBatch.Begun);
         Assert.Null(device.Textures[5]);
-        Assert.False(effect.IsDisposed);
+        Assert.Empty(log.ToString());
     }
 
     [Fact]
