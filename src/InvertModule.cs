@@ -39,7 +39,7 @@ public class InvertModule : EverestModule {
             Monocle.Draw.SpriteBatch.Begin(Microsoft.Xna.Framework.Graphics.SpriteSortMode.Deferred, Microsoft.Xna.Framework.Graphics.BlendState.AlphaBlend, Microsoft.Xna.Framework.Graphics.SamplerState.PointClamp, Microsoft.Xna.Framework.Graphics.DepthStencilState.None, Microsoft.Xna.Framework.Graphics.RasterizerState.CullNone, null, Celeste.GameplayRenderer.instance.Camera.Matrix);
         } else {
             orig.Invoke(self);
-        };
+        }
     }
 
     private void PlayerRender(On.Celeste.Player.orig_Render orig, Celeste.Player self) {
@@ -55,7 +55,7 @@ public class InvertModule : EverestModule {
             Monocle.Draw.SpriteBatch.Begin(Microsoft.Xna.Framework.Graphics.SpriteSortMode.Deferred, Microsoft.Xna.Framework.Graphics.BlendState.AlphaBlend, Microsoft.Xna.Framework.Graphics.SamplerState.PointClamp, Microsoft.Xna.Framework.Graphics.DepthStencilState.None, Microsoft.Xna.Framework.Graphics.RasterizerState.CullNone, null, Celeste.GameplayRenderer.instance.Camera.Matrix);
         } else {
             orig.Invoke(self);
-        };
+        }
     }
 
     private void PreRenderBackdrop(On.Celeste.Level.orig_Render orig, Celeste.Level self) {
